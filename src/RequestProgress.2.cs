@@ -7,7 +7,7 @@ namespace BrariVan.Core.ServiceManagement
 	/// <summary>
 	/// Immutable snapshot of a request's progress; only the constructors set values.
 	/// </summary>
-	public class RequestProgress
+	public partial class RequestProgress
 	{
 		#region Fields
 

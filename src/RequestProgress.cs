@@ -6,7 +6,7 @@ namespace BrariVan.Core.ServiceManagement
 	/// Wraps the progress of a request
 	/// </summary>
 	[Serializable]
-	public class RequestProgress
+	public partial class RequestProgress
 	{
 		/// <summary>
 		/// Null unless the request failed. Check it together with RequestState.

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 
 using BrariVan.Utility.Common;
 using BrariVan.Utility.Common.Logging;
-using BrariVan.Utility.CodeGeneration;
 using BrariVan.Core.Configuration;
 using BrariVan.Core.SystemLog;
 using BrariVan.Core.ClientSession;
