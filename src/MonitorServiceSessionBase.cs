@@ -164,10 +164,10 @@ namespace BrariVan.Core.ServiceManagement
                     // The worker runs RequestMonitorCycle, which checks license and status again,
                     // so it can still end without executing if the state changed after this check.
                     Thread thd = new Thread(new ThreadStart(ExecuteNonBlockingMonitorCycle));
-                    thd.Start();
-                    // The flag is set after Start, so the worker's finally can clear it before
-                    // this line and leave it true after a very short cycle.
+                    // The flag is set before Start, so the worker's finally always clears it
+                    // after, even for a very short cycle.
                     IsNonBlockingMonitorCycleExecuting = true;
+                    thd.Start();
                     ret = MonitorCycleBeginStatus.Started;
                 }
             }
@@ -900,7 +900,7 @@ namespace BrariVan.Core.ServiceManagement
                     // Disabled is chosen if the schedule was turned off during the cycle.
                     RunningStatus = (Scheduler.IsEnabled ? BrariVan.Core.ServiceManagement.ServiceStatus.Idle : BrariVan.Core.ServiceManagement.ServiceStatus.Disabled);
 
-                    ret = hasErrors ? MonitorCycleEndStatus.Error : MonitorCycleEndStatus.Ok;
+                    ret = hasErrors ? MonitorCycleEndStatus.Error : MonitorCycleEndStatus.Success;
                 }
             }
 
@@ -989,7 +989,7 @@ namespace BrariVan.Core.ServiceManagement
         MonitorSchedulerFactory _schedulerFactory;
         ServiceInfo _serviceInfo;
         string _licenseKey;
-        ServiceStatus _runningStatus;
+        ServiceStatus _runningStatus = ServiceStatus.NotRunning;
         InstanceInformation _instanceInformation;
         LoggingCategory _serviceLoggingCategory;
 
