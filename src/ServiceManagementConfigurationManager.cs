@@ -338,6 +338,7 @@ namespace BrariVan.Core.ServiceManagement
                 }
                 catch (Exception)
                 {
+                    storedValue = string.Empty;
                     Log.Warn(PlugInRequestMonitorServiceLoggingCategory, "Could not read monitor password, returning blank.");
                 }
                 return storedValue;
