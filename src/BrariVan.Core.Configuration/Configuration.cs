@@ -18,7 +18,7 @@ namespace BrariVan.Core.Configuration
 	{
 		#region Constants
 
-		internal const string ConfigurationFileVariableName = "BRARIVAN_CONFIG";
+		private const string ConfigurationFileVariableName = "BRARIVAN_CONFIG";
 		private const string RootElementName = "configuration";
 
 		#endregion
