@@ -19,7 +19,6 @@ namespace BrariVan.Core.Configuration
 		#region Constants
 
 		private const string ConfigurationFileVariableName = "BRARIVAN_CONFIG";
-		private const string RootElementName = "configuration";
 
 		#endregion
 
