@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Xml.Linq;
 using BrariVan.Core.Configuration;
 using BrariVan.Core.Credential;
 using BrariVan.Framework.Component;
@@ -41,19 +42,25 @@ namespace BrariVan.Core.ServiceManagement.Tests
 			using (WithDeploymentSpec("implementationClass", "NoAssemblyName"))
 				Assert.NotNull(Assert.Throws<ServiceManagementException>(() => ServiceManagementFactory.GetInstance(credentials)).InnerException);
 
-			using (WithDeploymentSpec("observerClass", typeof(TestObserver).AssemblyQualifiedName))
+			// The host's interceptor, which gets its delegator when it is initialized.
+			using (new TestEnvironment(document =>
 			{
-				ServiceManagementInterceptor interceptor = Assert.IsType<ServiceManagementInterceptor>(ServiceManagementFactory.GetInstance(credentials));
+				XElement spec = TestEnvironment.Parameter(document, "deploymentSpec", "components", "BrariVan.Core.ServiceManagement");
+				spec.SetAttributeValue("implementationClass", "BrariVan.Core.ServiceManagement.Tests.Host.ServiceManagement, BrariVan.Core.ServiceManagement.Tests");
+				spec.SetAttributeValue("observerClass", typeof(TestObserver).AssemblyQualifiedName);
+			}))
+			{
+				ServiceManagementInterceptor interceptor = Assert.IsType<Host.ServiceManagementInterceptor>(ServiceManagementFactory.GetInstance(credentials));
 				Assert.IsType<TestObserver>(interceptor.Observer);
 				Assert.Same(interceptor.Observer, ServiceManagementFactory.GetInstance(credentials, "elsewhere", 9000).Observer);
 
-				RecordingDelegator delegator = RecordingDelegator.Create();
-				interceptor.SecureDelegator = (IServiceManagementSecureDelegator)(object)delegator;
 				interceptor.GetServiceStatus("Monitor");
-				Assert.Same(credentials, delegator.Calls.Single().Value[0]);
+				Assert.Same(credentials, ((RecordingDelegator)(object)interceptor.SecureDelegator).Calls.Single().Value[0]);
 
-				// A fresh instance has no delegator: the host hands one only to the instances it holds.
-				Assert.Throws<NullReferenceException>(() => ServiceManagementFactory.IsRunning);
+				Assert.True(ServiceManagementFactory.IsRunning);
+				Assert.Equal("get_IsRunning", Host.ServiceManagementInterceptor.Delegator.Calls.Single().Key);
+				InstanceInformation information = ServiceManagementFactory.GetInstanceInformation();
+				Assert.Same(Host.ServiceManagementInterceptor.Delegator.LastAnswer, information);
 			}
 		}
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Reflection;
 using System.Threading;
+using BrariVan.Framework.Component;
 using Xunit;
 
 namespace BrariVan.Core.ServiceManagement.Tests
@@ -66,6 +67,7 @@ namespace BrariVan.Core.ServiceManagement.Tests
 				: type == typeof(bool) ? true
 				: type.IsEnum ? Enum.GetValues(type).GetValue(1)
 				: type == typeof(object) ? new object()
+				: type == typeof(InstanceInformation) ? new InstanceInformation("1", "Recorded", "Monitor", "", "host", "", "", "", "", "1.0")
 				: Activator.CreateInstance(type);
 			return LastAnswer;
 		}

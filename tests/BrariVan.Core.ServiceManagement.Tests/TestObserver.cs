@@ -140,3 +140,21 @@ namespace BrariVan.Core.ServiceManagement.Tests
 		public override void PostIsRemotePublishingEnabled() { }
 	}
 }
+
+namespace BrariVan.Core.ServiceManagement.Tests.Host
+{
+	/// <summary>
+	/// The host's interceptor, as the deployment spec names it: it gets its delegator when it is initialized.
+	/// </summary>
+	public class ServiceManagementInterceptor : BrariVan.Core.ServiceManagement.ServiceManagementInterceptor
+	{
+		internal static RecordingDelegator Delegator;
+
+		public override void OnInit(object initData)
+		{
+			base.OnInit(initData);
+			Delegator = RecordingDelegator.Create();
+			SecureDelegator = (IServiceManagementSecureDelegator)(object)Delegator;
+		}
+	}
+}
