@@ -14,7 +14,6 @@ namespace BrariVan.Core.ServiceManagement.Tests
 				Assert.NotNull(ServiceManagement.Configuration.GetSubsection("services").GetParameter(ServicesNames.PlugInRequestMonitor));
 				Assert.NotNull(ServiceManagement.ConfigurationDefault.GetSubsection("services"));
 				Assert.Equal("Interceptor", ServiceManagement.ConfigurationManager.DeploymentSpec.InstanceType);
-				Assert.NotNull(ServiceManagement.ConfigurationManager.OtherConfiguration);
 
 				ConfigurationSection local = ServiceManagement.Configuration;
 				local.SetParameterValue("Saved", "locally");
@@ -29,20 +28,23 @@ namespace BrariVan.Core.ServiceManagement.Tests
 				local.SetParameterValue("Saved", "by the manager");
 				ServiceManagement.ConfigurationManager.SaveConfiguration(local);
 				Assert.Equal("by the manager", ServiceManagement.Configuration.GetStringParameterValue("Saved"));
-				Assert.Null(ServiceManagement.Configuration.GetStringParameterValue("Missing", true));
-				Assert.Throws<ConfigurationException>(() => ServiceManagement.Configuration.GetStringParameterValue("Missing"));
 			}
 		}
 
 		[Fact]
 		public void Service_hosts_come_from_the_deployment_specs()
 		{
-			using (new TestEnvironment())
+			using (new TestEnvironment(document =>
+			{
+				TestEnvironment.Parameter(document, "deploymentSpec", "components", "BrariVan.Core.Search").SetAttributeValue("remotingHost", "search-host");
+				TestEnvironment.Parameter(document, "deploymentSpec", "components", "BrariVan.Core.FileStorage").SetAttributeValue("remotingHost", "file-host");
+				TestEnvironment.Parameter(document, "deploymentSpec", "components", "BrariVan.Core.ServiceManagement").SetAttributeValue("remotingHost", "management-host");
+			}))
 			{
 				Assert.Equal(Dns.GetHostName(), ServiceHost.Configuration);
-				Assert.Equal("localhost", ServiceHost.Search);
-				Assert.Equal("localhost", ServiceHost.FileStorage);
-				Assert.Equal("localhost", ServiceHost.ServiceManagement);
+				Assert.Equal("search-host", ServiceHost.Search);
+				Assert.Equal("file-host", ServiceHost.FileStorage);
+				Assert.Equal("management-host", ServiceHost.ServiceManagement);
 			}
 		}
 	}

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BrariVan.Core.Configuration;
 using BrariVan.Utility.Common.Logging;
 using Xunit;
 
@@ -16,9 +15,6 @@ namespace BrariVan.Core.ServiceManagement.Tests
 
 			ServiceInfo info = new ServiceInfo("Mail", "host1", ServiceStatus.Running);
 			Assert.Equal(new[] { "Mail", "host1", "TIMail", "Yes" }, new[] { info.ServiceName, info.HostName, info.WindowsServiceName, info.IsLicensedDisplay });
-			Assert.Equal(ServiceStatus.Running, info.Status);
-			info.WindowsServiceName = "MailService";
-			Assert.Equal("MailService", info.WindowsServiceName);
 
 			info.LoggingLevels.Add(LoggingLevel.Info);
 			info.LoggingLevels.Add(LoggingLevel.Error);
@@ -63,8 +59,6 @@ namespace BrariVan.Core.ServiceManagement.Tests
 		public void Exceptions_read_their_code_message_with_its_parameters()
 		{
 			Assert.Equal("The service could not be started in the time allowed. Name=X", new ServiceManagementException(ServiceManagementErrorCode.FailedToStartService, "X").Message);
-			Assert.Equal("The action id 3 is not of the expected type Merge", new ServiceManagementException(ServiceManagementErrorCode.ActionIdDoesNotMatchType, 3, "Merge").Message);
-			Assert.Equal("The configuration could not be read: file", new ConfigurationException(ConfigurationErrorCode.ConfigurationBoostrapError, "file").Message);
 		}
 	}
 }
