@@ -106,8 +106,10 @@ namespace BrariVan.Core.ServiceManagement.Tests
 		[Fact]
 		public void BeginMonitorCycle_needs_a_running_monitor_and_credentials()
 		{
-			using (TestEnvironment environment = WithInterval("00:00:00.2"))
+			// The schedule's own cycles come 3 seconds apart, so the requested cycle's licence line can be counted.
+			using (TestEnvironment environment = WithInterval("00:00:03"))
 			{
+				Func<int> refusals = () => environment.Log.Split(LicenceRefused).Length - 1;
 				TestMonitor monitor = new TestMonitor();
 				Assert.Equal(MonitorCycleBeginStatus.Stopped, monitor.BeginMonitorCycle());
 
@@ -117,8 +119,10 @@ namespace BrariVan.Core.ServiceManagement.Tests
 				Assert.Equal(MonitorCycleBeginStatus.NoCredentials, monitor.BeginMonitorCycle());
 
 				monitor.LoginName = "monitor";
+				int before = refusals();
 				Assert.Equal(MonitorCycleBeginStatus.Started, monitor.BeginMonitorCycle());
 				TestMonitor.WaitFor(() => !monitor.IsNonBlockingMonitorCycleExecuting);
+				Assert.Equal(before + 1, refusals());
 
 				monitor.Stop();
 				Assert.True(thread.Join(5000));

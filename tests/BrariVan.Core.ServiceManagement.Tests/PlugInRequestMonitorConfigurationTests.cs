@@ -22,11 +22,17 @@ namespace BrariVan.Core.ServiceManagement.Tests
 		[Fact]
 		public void Reads_the_plug_in_settings_account_and_mail_profile()
 		{
-			using (new TestEnvironment())
+			using (new TestEnvironment(document =>
+			{
+				TestEnvironment.Parameter(document, "MaxNumberOfConcurrentRequests", In("PlugIns")).Value = "150";
+				TestEnvironment.Parameter(document, "SystemCleanupPeriodHours", In("PlugIns")).Value = "12";
+				TestEnvironment.Parameter(document, "WaitForResponseMillis", In("PlugIns")).Value = "3000";
+				TestEnvironment.Parameter(document, "AuditBatchSize", In("PlugIns")).Value = "40";
+			}))
 			{
 				PlugInRequestMonitorConfiguration settings = Settings;
 				Assert.True(settings.IsPlugInRequestSupportEnabled);
-				Assert.Equal(new[] { 200, 24, 5000, 50 }, new[] { settings.MaxNumberOfConcurrentRequests, settings.SystemCleanupPeriodHours, settings.ResponseWaitMillis, settings.AuditBatchSize });
+				Assert.Equal(new[] { 150, 12, 3000, 40 }, new[] { settings.MaxNumberOfConcurrentRequests, settings.SystemCleanupPeriodHours, settings.ResponseWaitMillis, settings.AuditBatchSize });
 				Assert.Equal("/var/lib/brarivan/requests", settings.RequestsFolder);
 				Assert.Equal("/var/lib/brarivan/merge", settings.MergeDataFolder);
 				Assert.Equal("/var/lib/brarivan/merge/merge.log", settings.MergeLogFile);

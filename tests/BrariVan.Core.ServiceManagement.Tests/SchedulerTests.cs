@@ -25,9 +25,8 @@ namespace BrariVan.Core.ServiceManagement.Tests
 		[Fact]
 		public void Daily_scheduler_runs_once_when_its_time_has_come_since_the_last_check()
 		{
-			DateTime cycleTime = DateTime.Now.AddSeconds(-30);
-			if (cycleTime.Date != DateTime.Today)
-				return;
+			// Midnight has always passed today, so the test never crosses into another day.
+			DateTime cycleTime = DateTime.Today;
 			DailyMonitorScheduler scheduler = new DailyMonitorScheduler { ScheduleTime = cycleTime.TimeOfDay, IsEnabled = true };
 
 			Assert.False(scheduler.IsTimeToExecuteMonitorCycle());
