@@ -891,14 +891,17 @@ namespace BrariVan.Core.ServiceManagement
                 {
                     // The finally block always records completion, logs the duration and returns
                     // the status to Idle or Disabled, even after an error, so the service never
-                    // stays in Running.
+                    // stays in Running; a Stop during the cycle leaves it NotRunning.
                     Scheduler.LastMonitorCycleCompleteDate = DateTime.Now;
                     SystemUtility.FlushMemory();
                     DateTime? nextCycle = Scheduler.GetNextMonitorCycleDate();
                     Log.Info(ServiceLoggingCategory, "{0} monitor cycle completed in {1}. Next cycle to start at {2}.", ServiceName, DateUtility.FormatTimeSpan(Scheduler.LastMonitorCycleDuration), nextCycle.HasValue ? nextCycle.ToString() : "<Unknown>");
                     AppendSystemLogMessage(IsRequestedMonitorCycle, EventType.Information, MonitorCycleCompletedSummaryMetadataId, MonitorCycleCompletedDetailsMetadataId, ServiceName, DateUtility.FormatTimeSpan(Scheduler.LastMonitorCycleDuration));
                     // Disabled is chosen if the schedule was turned off during the cycle.
-                    RunningStatus = (Scheduler.IsEnabled ? BrariVan.Core.ServiceManagement.ServiceStatus.Idle : BrariVan.Core.ServiceManagement.ServiceStatus.Disabled);
+                    if (RunningStatus != BrariVan.Core.ServiceManagement.ServiceStatus.NotRunning)
+                    {
+                        RunningStatus = (Scheduler.IsEnabled ? BrariVan.Core.ServiceManagement.ServiceStatus.Idle : BrariVan.Core.ServiceManagement.ServiceStatus.Disabled);
+                    }
 
                     ret = hasErrors ? MonitorCycleEndStatus.Error : MonitorCycleEndStatus.Success;
                 }
