@@ -489,7 +489,8 @@ namespace BrariVan.Core.ServiceManagement
             get
             {
                 // Reading Credentials may block: OpenMonitoringSession retries login every minute
-                // until it succeeds. It stays null only when the login name is empty.
+                // until it succeeds or the service stops. It stays null when the login name is
+                // empty or no login succeeded before the service stopped.
                 if (_credentials == null)
                 {
                     OpenMonitoringSession();
@@ -931,8 +932,8 @@ namespace BrariVan.Core.ServiceManagement
 
             using (BrariVan.Core.SessionManagement.SessionManagement sessionManager = SessionManagementFactory.GetInstance())
             {
-                // Retries without limit until login succeeds; the caller's thread blocks for the
-                // whole time, including Start's loop or a begin request.
+                // Retries until login succeeds or the service is stopped; the caller's thread
+                // blocks for the whole time, including Start's loop or a begin request.
                 while (true)
                 {
                     try
@@ -945,7 +946,7 @@ namespace BrariVan.Core.ServiceManagement
                         Log.Error(ServiceLoggingCategory, ex, "{0} service could not login as {1}", ServiceName, MonitorLoginName);
                     }
 
-                    if (_clientSession != null)
+                    if (_clientSession != null || IsRunning == false)
                     {
                         break;
                     }
