@@ -279,9 +279,10 @@ namespace BrariVan.Core.ServiceManagement
                         break;
                     }
 
-                    // Status and log messages change only when the enabled state flips, so a
-                    // disabled service logs the warning once rather than on every pass.
-                    if (oldScheduler.IsEnabled != Scheduler.IsEnabled)
+                    // Status and log messages change only when the enabled state flips, or when
+                    // the service starts Idle on a disabled schedule, so a disabled service logs
+                    // the warning once rather than on every pass.
+                    if (oldScheduler.IsEnabled != Scheduler.IsEnabled || (RunningStatus == ServiceStatus.Idle && Scheduler.IsEnabled == false))
                     {
                         if (Scheduler.IsEnabled)
                         {
