@@ -421,8 +421,8 @@ namespace BrariVan.Core.ServiceManagement
 
         /// <summary>
         /// The per-user profile lives under AutoCreatedMapiProfiles, in a subsection named
-        /// domain_user. The getter creates any missing subsections in memory so the setter can
-        /// assume they exist.
+        /// domain_user. The getter creates any missing subsections in memory, and the setter reads
+        /// it first so that they exist.
         /// </summary>
         public String AutoCreatedMapiProfileName
         {
@@ -458,6 +458,8 @@ namespace BrariVan.Core.ServiceManagement
             }
             set
             {
+                // The getter creates the subsections when they are missing.
+                String existingValue = AutoCreatedMapiProfileName;
                 ConfigurationSection adoProfilesSection = ComponentRootSection.GetSubsection(AutoCreatedMapiProfilesSectionName);
                 ConfigurationSection userSection = adoProfilesSection.GetSubsection(DomainUserAutoProfileSection);
                 userSection.SetParameterValue(ProfileParameterName, value);
@@ -628,6 +630,22 @@ namespace BrariVan.Core.ServiceManagement
                     latestConfigurationSection.SetParameterValue(MailBoxParameterName, MailBoxName);
                 }
             }
+
+            if (ConfigurationUpdateFlags[DomainUserAutoProfileSection])
+            {
+                // The user's profile subsection goes on the latest AutoCreatedMapiProfiles
+                // section, or the whole section when the latest root has none.
+                ConfigurationSection adoProfilesSection = ComponentRootSection.GetSubsection(AutoCreatedMapiProfilesSectionName);
+                ConfigurationSection latestAdoProfilesSection = latestComponentRootSection.GetSubsection(AutoCreatedMapiProfilesSectionName);
+                if (null == latestAdoProfilesSection)
+                {
+                    latestComponentRootSection.SetSubsection(adoProfilesSection);
+                }
+                else
+                {
+                    latestAdoProfilesSection.SetSubsection(adoProfilesSection.GetSubsection(DomainUserAutoProfileSection));
+                }
+            }
         }
         #region INotifyPropertyChanged Members
 
@@ -657,7 +675,9 @@ namespace BrariVan.Core.ServiceManagement
             }
             set
             {
-                if (false == ValueUtility.AreValuesEqual(_profileName, value))
+                // Reading the getter first loads the INI settings, which sets the locator that
+                // SaveChangesToMonitorIni needs.
+                if (false == ValueUtility.AreValuesEqual(ProfileName, value))
                 {
                     // Only the cached field changes here. The INI is updated later by
                     // SaveChangesToMonitorIni, keyed on the MapiMailConfigurationKey flag, not on
@@ -696,7 +716,7 @@ namespace BrariVan.Core.ServiceManagement
         /// <summary>
         /// Writes the mail-monitor INI back to central configuration. It only runs once
         /// LoadMonitorIniSettings has set the locator, so if ProfileName, EmailType and
-        /// StayConnectedToMAPIEnabled were never read, nothing is written.
+        /// StayConnectedToMAPIEnabled were never read or set, nothing is written.
         /// </summary>
         void SaveChangesToMonitorIni()
         {

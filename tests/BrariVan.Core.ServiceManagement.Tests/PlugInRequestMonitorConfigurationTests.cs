@@ -101,6 +101,22 @@ namespace BrariVan.Core.ServiceManagement.Tests
 		}
 
 		[Fact]
+		public void Values_set_before_any_read_are_saved()
+		{
+			using (new TestEnvironment())
+			{
+				PlugInRequestMonitorConfiguration settings = Settings;
+				settings.ProfileName = "Monitor";
+				settings.AutoCreatedMapiProfileName = "Auto";
+				settings.SaveChanges();
+
+				PlugInRequestMonitorConfiguration reloaded = Settings;
+				Assert.Equal("Monitor", reloaded.ProfileName);
+				Assert.Equal("Auto", reloaded.AutoCreatedMapiProfileName);
+			}
+		}
+
+		[Fact]
 		public void CancelEdit_puts_values_back_and_only_a_real_change_is_notified()
 		{
 			using (new TestEnvironment())
