@@ -20,7 +20,8 @@ namespace BrariVan.Core.ServiceManagement
 		#region Data Members
 
 		/// <summary>
-		/// This guards the one-time resolution of the implementation and observer types.
+		/// This guards the one-time resolution of the implementation and observer types, and the
+		/// creation of the shared observer.
 		/// </summary>
 		private static object FactoryInitializationLock = new object();
 		private static bool _isInitialized;
@@ -226,9 +227,12 @@ namespace BrariVan.Core.ServiceManagement
 					if (_observerClassType != null)
 					{
 						// instantiate Service Management observer and load it into the ServiceManagement object
-						if (Observer == null)
+						lock (FactoryInitializationLock)
 						{
-							Observer = (AbstractServiceManagementObserver)Activator.CreateInstance(_observerClassType);
+							if (Observer == null)
+							{
+								Observer = (AbstractServiceManagementObserver)Activator.CreateInstance(_observerClassType);
+							}
 						}
 
 						serviceManagement.Observer = Observer;
