@@ -211,11 +211,11 @@ namespace BrariVan.Core.ServiceManagement
         {
             get
             {
-                return _IsNonBlockingMonitorCycleExecuting;
+                return _isNonBlockingMonitorCycleExecuting;
             }
             private set
             {
-                _IsNonBlockingMonitorCycleExecuting = value;
+                _isNonBlockingMonitorCycleExecuting = value;
             }
         }
 
@@ -806,7 +806,7 @@ namespace BrariVan.Core.ServiceManagement
 
         #region IsNonBlockingMonitorCycleExecuting / IsRequestedMonitorCycle
 
-        bool _IsNonBlockingMonitorCycleExecuting;
+        bool _isNonBlockingMonitorCycleExecuting;
         bool _isRequestedMonitorCycle;
         BrariVan.Core.Licensing.License _licenseInfo;
 

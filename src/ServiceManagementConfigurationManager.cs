@@ -141,17 +141,17 @@ namespace BrariVan.Core.ServiceManagement
             {
                 // The same pattern as the other limits: a value in milliseconds, defaulting to
                 // 5000.
-                Int32 cleanupPeriod = DefaultResponseWaitMillis;
+                Int32 waitMillis = DefaultResponseWaitMillis;
                 try
                 {
-                    String cleanupPeriodStr = _monitorPlugInsConfig.GetStringParameterValue(ResponseWaitMillisParameterName);
-                    cleanupPeriod = Convert.ToInt32(cleanupPeriodStr);
+                    String waitMillisStr = _monitorPlugInsConfig.GetStringParameterValue(ResponseWaitMillisParameterName);
+                    waitMillis = Convert.ToInt32(waitMillisStr);
                 }
                 catch (Exception)
                 {
                     Log.Warn(PlugInRequestMonitorServiceLoggingCategory, "Could not read response wait delay, returning default {0} milliseconds.", DefaultResponseWaitMillis);
                 }
-                return cleanupPeriod;
+                return waitMillis;
             }
         }
 
@@ -160,17 +160,17 @@ namespace BrariVan.Core.ServiceManagement
             get
             {
                 // A batch size, defaulting to 50.
-                Int32 cleanupPeriod = DefaultAuditBatchSize;
+                Int32 batchSize = DefaultAuditBatchSize;
                 try
                 {
-                    String cleanupPeriodStr = _monitorPlugInsConfig.GetStringParameterValue(AuditBatchSizeParameterName);
-                    cleanupPeriod = Convert.ToInt32(cleanupPeriodStr);
+                    String batchSizeStr = _monitorPlugInsConfig.GetStringParameterValue(AuditBatchSizeParameterName);
+                    batchSize = Convert.ToInt32(batchSizeStr);
                 }
                 catch (Exception)
                 {
                     Log.Warn(PlugInRequestMonitorServiceLoggingCategory, "Could not read audit batch size, returning default {0}.", DefaultAuditBatchSize);
                 }
-                return cleanupPeriod;
+                return batchSize;
             }
         }
 
@@ -428,21 +428,21 @@ namespace BrariVan.Core.ServiceManagement
         {
             get
             {
-                ConfigurationSection adoProfilesSection = ComponentRootSection.GetSubsection(AutoCreatedMapiProfilesSectionName);
-                if (adoProfilesSection == null)
+                ConfigurationSection autoCreatedProfilesSection = ComponentRootSection.GetSubsection(AutoCreatedMapiProfilesSectionName);
+                if (autoCreatedProfilesSection == null)
                 {
-                    adoProfilesSection = new ConfigurationSection(AutoCreatedMapiProfilesSectionName,
+                    autoCreatedProfilesSection = new ConfigurationSection(AutoCreatedMapiProfilesSectionName,
                                                                      ComponentRootSection.Name + "/AutoCreatedMapiProfiles",
                                                                      ComponentRootSection.ParentSection);
-                    ComponentRootSection.SetSubsection(adoProfilesSection);
+                    ComponentRootSection.SetSubsection(autoCreatedProfilesSection);
                 }
-                ConfigurationSection userSection = adoProfilesSection.GetSubsection(DomainUserAutoProfileSection);
+                ConfigurationSection userSection = autoCreatedProfilesSection.GetSubsection(DomainUserAutoProfileSection);
                 if (userSection == null)
                 {
                     userSection = new ConfigurationSection(DomainUserAutoProfileSection,
                                                            ComponentRootSection.Name + "/AutoCreatedMapiProfiles/" + DomainUserAutoProfileSection,
                                                            ComponentRootSection.ParentSection);
-                    adoProfilesSection.SetSubsection(userSection);
+                    autoCreatedProfilesSection.SetSubsection(userSection);
                 }
                 String value = "";
                 try
@@ -460,8 +460,8 @@ namespace BrariVan.Core.ServiceManagement
             {
                 // The getter creates the subsections when they are missing.
                 String existingValue = AutoCreatedMapiProfileName;
-                ConfigurationSection adoProfilesSection = ComponentRootSection.GetSubsection(AutoCreatedMapiProfilesSectionName);
-                ConfigurationSection userSection = adoProfilesSection.GetSubsection(DomainUserAutoProfileSection);
+                ConfigurationSection autoCreatedProfilesSection = ComponentRootSection.GetSubsection(AutoCreatedMapiProfilesSectionName);
+                ConfigurationSection userSection = autoCreatedProfilesSection.GetSubsection(DomainUserAutoProfileSection);
                 userSection.SetParameterValue(ProfileParameterName, value);
                 // The update flag is keyed by the per-user subsection name, not by a parameter
                 // name.
@@ -635,15 +635,15 @@ namespace BrariVan.Core.ServiceManagement
             {
                 // The user's profile subsection goes on the latest AutoCreatedMapiProfiles
                 // section, or the whole section when the latest root has none.
-                ConfigurationSection adoProfilesSection = ComponentRootSection.GetSubsection(AutoCreatedMapiProfilesSectionName);
-                ConfigurationSection latestAdoProfilesSection = latestComponentRootSection.GetSubsection(AutoCreatedMapiProfilesSectionName);
-                if (null == latestAdoProfilesSection)
+                ConfigurationSection autoCreatedProfilesSection = ComponentRootSection.GetSubsection(AutoCreatedMapiProfilesSectionName);
+                ConfigurationSection latestAutoCreatedProfilesSection = latestComponentRootSection.GetSubsection(AutoCreatedMapiProfilesSectionName);
+                if (null == latestAutoCreatedProfilesSection)
                 {
-                    latestComponentRootSection.SetSubsection(adoProfilesSection);
+                    latestComponentRootSection.SetSubsection(autoCreatedProfilesSection);
                 }
                 else
                 {
-                    latestAdoProfilesSection.SetSubsection(adoProfilesSection.GetSubsection(DomainUserAutoProfileSection));
+                    latestAutoCreatedProfilesSection.SetSubsection(autoCreatedProfilesSection.GetSubsection(DomainUserAutoProfileSection));
                 }
             }
         }
