@@ -352,10 +352,9 @@ namespace BrariVan.Core.ServiceManagement
                 existingValue = ComponentEncryption.DecryptData(existingValue);
                 if (false == ValueUtility.AreValuesEqual(value, existingValue))
                 {
-                    String newValue = value;
                     // The password is only ever kept encrypted in the section. The getter decrypts
                     // on each read.
-                    newValue = ComponentEncryption.EncryptData(newValue);
+                    String newValue = ComponentEncryption.EncryptData(value);
                     _monitorCredentialsConfig.SetParameterValue(PasswordParameterName, newValue);
                     ConfigurationUpdateFlags[PasswordParameterName] = true;
                     NotifyPropertyChanged("MonitorPassword");
@@ -741,8 +740,7 @@ namespace BrariVan.Core.ServiceManagement
                                 // Each time the profile name is saved, the stored MAPI password
                                 // key is overwritten with an empty value, so a profile change
                                 // always clears it.
-                                string passwordValue = string.Empty;
-                                wrapper.WriteINIValue(MapiSectionName, MapiPasswordKeyName, passwordValue);
+                                wrapper.WriteINIValue(MapiSectionName, MapiPasswordKeyName, string.Empty);
                             }
 
                             byte[] updatedContent = INIHandler.ConvertINIFileToByteArray(wrapper);

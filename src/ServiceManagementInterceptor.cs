@@ -92,8 +92,7 @@ namespace BrariVan.Core.ServiceManagement
         /// </summary>
         public override int RequestAuditMergeAssets(System.Collections.Generic.IList<int> assetIds, bool trackProgress)
         {
-            int returnValue = SecureDelegator.RequestAuditMergeAssets(_credentials, assetIds, trackProgress);
-            return returnValue;
+            return SecureDelegator.RequestAuditMergeAssets(_credentials, assetIds, trackProgress);
         }
 
         /// <summary>
@@ -102,20 +101,17 @@ namespace BrariVan.Core.ServiceManagement
         /// </summary>
         public override RequestProgress RequestDeleteAuditBaseLines(System.Collections.Generic.IList<string> baseLineFilesToDelete)
         {
-            RequestProgress returnValue = SecureDelegator.RequestDeleteAuditBaseLines(_credentials, baseLineFilesToDelete);
-            return returnValue;
+            return SecureDelegator.RequestDeleteAuditBaseLines(_credentials, baseLineFilesToDelete);
         }
 
         public override int RequestDiscoverAssets(bool trackProgress)
         {
-            int returnValue = SecureDelegator.RequestDiscoverAssets(_credentials, trackProgress);
-            return returnValue;
+            return SecureDelegator.RequestDiscoverAssets(_credentials, trackProgress);
         }
 
         public override int RequestMerge(bool trackProgress)
         {
-            int returnValue = SecureDelegator.RequestMerge(_credentials, trackProgress);
-            return returnValue;
+            return SecureDelegator.RequestMerge(_credentials, trackProgress);
         }
 
         public override void CancelMergeRequest()
@@ -130,14 +126,12 @@ namespace BrariVan.Core.ServiceManagement
 
         public override bool IsMAPIStayConnectedEnabled()
         {
-            bool returnValue = SecureDelegator.IsMAPIStayConnectedEnabled(_credentials);
-            return returnValue;
+            return SecureDelegator.IsMAPIStayConnectedEnabled(_credentials);
         }
 
         public override bool IsReceiveRunning()
         {
-            bool returnValue = SecureDelegator.IsReceiveRunning(_credentials);
-            return returnValue;
+            return SecureDelegator.IsReceiveRunning(_credentials);
         }
 
         public override void RequestStopProgressTracking(int requestId)
@@ -152,110 +146,92 @@ namespace BrariVan.Core.ServiceManagement
 
         public override AuditRequestProgress RequestAuditProgress(int auditRequestId)
         {
-            AuditRequestProgress returnValue = SecureDelegator.RequestAuditProgress(_credentials, auditRequestId);
-            return returnValue;
+            return SecureDelegator.RequestAuditProgress(_credentials, auditRequestId);
         }
 
         public override AssetDiscoveryRequestProgress RequestAssetDiscoveryProgress(int assetDiscoveryRequestId)
         {
-            AssetDiscoveryRequestProgress returnValue = SecureDelegator.RequestAssetDiscoveryProgress(_credentials, assetDiscoveryRequestId);
-            return returnValue;
+            return SecureDelegator.RequestAssetDiscoveryProgress(_credentials, assetDiscoveryRequestId);
         }
 
         public override MergeRequestProgress RequestMergeProgress(int mergeRequestId)
         {
-            MergeRequestProgress returnValue = SecureDelegator.RequestMergeProgress(_credentials, mergeRequestId);
-            return returnValue;
+            return SecureDelegator.RequestMergeProgress(_credentials, mergeRequestId);
         }
 
         public override int RequestEmailReceive()
         {
-            int returnValue = SecureDelegator.RequestEmailReceive(_credentials);
-            return returnValue;
+            return SecureDelegator.RequestEmailReceive(_credentials);
         }
 
         public override ServiceInfoDictionary ServicesStart()
         {
-            ServiceInfoDictionary returnValue = SecureDelegator.ServicesStart(_credentials);
-            return returnValue;
+            return SecureDelegator.ServicesStart(_credentials);
         }
 
         public override ServiceInfoDictionary ServicesStop()
         {
-            ServiceInfoDictionary returnValue = SecureDelegator.ServicesStop(_credentials);
-            return returnValue;
+            return SecureDelegator.ServicesStop(_credentials);
         }
 
         public override ServiceInfoDictionary ServicesRestart()
         {
-            ServiceInfoDictionary returnValue = SecureDelegator.ServicesRestart(_credentials);
-            return returnValue;
+            return SecureDelegator.ServicesRestart(_credentials);
         }
 
         public override ServiceStatus ServiceStart(string serviceName)
         {
-            ServiceStatus returnValue = SecureDelegator.ServiceStart(_credentials, serviceName);
-            return returnValue;
+            return SecureDelegator.ServiceStart(_credentials, serviceName);
         }
 
         public override ServiceStatus ServiceStop(string serviceName)
         {
-            ServiceStatus returnValue = SecureDelegator.ServiceStop(_credentials, serviceName);
-            return returnValue;
+            return SecureDelegator.ServiceStop(_credentials, serviceName);
         }
 
         public override ServiceStatus ServiceRestart(string serviceName)
         {
-            ServiceStatus returnValue = SecureDelegator.ServiceRestart(_credentials, serviceName);
-            return returnValue;
+            return SecureDelegator.ServiceRestart(_credentials, serviceName);
         }
 
         public override ServiceInfoDictionary GetServicesInfos()
         {
-            ServiceInfoDictionary returnValue = SecureDelegator.GetServicesInfos(_credentials);
-            return returnValue;
+            return SecureDelegator.GetServicesInfos(_credentials);
         }
 
         public override ServiceInfo GetServiceInfo(string serviceName)
         {
-            ServiceInfo returnValue = SecureDelegator.GetServiceInfo(_credentials, serviceName);
-            return returnValue;
+            return SecureDelegator.GetServiceInfo(_credentials, serviceName);
         }
 
         public override ServiceStatusDictionary GetServicesStatus()
         {
-            ServiceStatusDictionary returnValue = SecureDelegator.GetServicesStatus(_credentials);
-            return returnValue;
+            return SecureDelegator.GetServicesStatus(_credentials);
         }
 
         public override ServiceStatus GetServiceStatus(string serviceName)
         {
-            ServiceStatus returnValue = SecureDelegator.GetServiceStatus(_credentials, serviceName);
-            return returnValue;
+            return SecureDelegator.GetServiceStatus(_credentials, serviceName);
         }
 
         public override StatusValueCollection GetServiceStatusValues(string serviceName)
         {
-            StatusValueCollection returnValue = SecureDelegator.GetServiceStatusValues(_credentials, serviceName);
-            return returnValue;
+            return SecureDelegator.GetServiceStatusValues(_credentials, serviceName);
         }
 
         public override MonitorCycleEndStatus ExecuteMonitoringCycle(string monitorServiceName)
         {
-            MonitorCycleEndStatus returnValue = SecureDelegator.ExecuteMonitoringCycle(_credentials, monitorServiceName);
-            return returnValue;
+            return SecureDelegator.ExecuteMonitoringCycle(_credentials, monitorServiceName);
         }
 
         public override MonitorCycleBeginStatus BeginMonitoringCycle(string monitorServiceName)
         {
-            MonitorCycleBeginStatus returnValue = SecureDelegator.BeginMonitoringCycle(_credentials, monitorServiceName);
-            return returnValue;
+            return SecureDelegator.BeginMonitoringCycle(_credentials, monitorServiceName);
         }
 
         public override bool IsNonBlockingMonitoringCycleExecuting(string monitorServiceName)
         {
-            bool returnValue = SecureDelegator.IsNonBlockingMonitoringCycleExecuting(_credentials, monitorServiceName);
-            return returnValue;
+            return SecureDelegator.IsNonBlockingMonitoringCycleExecuting(_credentials, monitorServiceName);
         }
 
         /// <summary>
@@ -264,8 +240,7 @@ namespace BrariVan.Core.ServiceManagement
         /// </summary>
         public override object VerifyMonitorConfiguration(string monitorServiceName, object configurationParameters)
         {
-            object returnValue = SecureDelegator.VerifyMonitorConfiguration(_credentials, monitorServiceName, configurationParameters);
-            return returnValue;
+            return SecureDelegator.VerifyMonitorConfiguration(_credentials, monitorServiceName, configurationParameters);
         }
 
         /// <summary>
@@ -275,146 +250,122 @@ namespace BrariVan.Core.ServiceManagement
         /// </summary>
         public override ServiceInfoDictionary WSCMRestartServices()
         {
-            ServiceInfoDictionary returnValue = SecureDelegator.WSCMRestartServices(_credentials);
-            return returnValue;
+            return SecureDelegator.WSCMRestartServices(_credentials);
         }
 
         public override ServiceInfoDictionary WSCMRestartServices(string hostName)
         {
-            ServiceInfoDictionary returnValue = SecureDelegator.WSCMRestartServices(_credentials, hostName);
-            return returnValue;
+            return SecureDelegator.WSCMRestartServices(_credentials, hostName);
         }
 
         public override ServiceInfoDictionary WSCMRestartServices(System.Collections.Generic.IEnumerable<string> windowsServicesNames)
         {
-            ServiceInfoDictionary returnValue = SecureDelegator.WSCMRestartServices(_credentials, windowsServicesNames);
-            return returnValue;
+            return SecureDelegator.WSCMRestartServices(_credentials, windowsServicesNames);
         }
 
         public override ServiceInfoDictionary WSCMRestartServices(System.Collections.Generic.IEnumerable<string> windowsServicesNames, string hostName)
         {
-            ServiceInfoDictionary returnValue = SecureDelegator.WSCMRestartServices(_credentials, windowsServicesNames, hostName);
-            return returnValue;
+            return SecureDelegator.WSCMRestartServices(_credentials, windowsServicesNames, hostName);
         }
 
         public override ServiceInfoDictionary WSCMRestartServices(ServiceInfoDictionary serviceInfoDictionary)
         {
-            ServiceInfoDictionary returnValue = SecureDelegator.WSCMRestartServices(_credentials, serviceInfoDictionary);
-            return returnValue;
+            return SecureDelegator.WSCMRestartServices(_credentials, serviceInfoDictionary);
         }
 
         public override ServiceStatus WSCMRestartService(string windowsServiceName)
         {
-            ServiceStatus returnValue = SecureDelegator.WSCMRestartService(_credentials, windowsServiceName);
-            return returnValue;
+            return SecureDelegator.WSCMRestartService(_credentials, windowsServiceName);
         }
 
         public override ServiceStatus WSCMRestartService(string windowsServiceName, string hostName)
         {
-            ServiceStatus returnValue = SecureDelegator.WSCMRestartService(_credentials, windowsServiceName, hostName);
-            return returnValue;
+            return SecureDelegator.WSCMRestartService(_credentials, windowsServiceName, hostName);
         }
 
         public override ServiceStatus WSCMStartService(string windowsServiceName)
         {
-            ServiceStatus returnValue = SecureDelegator.WSCMStartService(_credentials, windowsServiceName);
-            return returnValue;
+            return SecureDelegator.WSCMStartService(_credentials, windowsServiceName);
         }
 
         public override ServiceInfoDictionary WSCMStartServices(System.Collections.Generic.IEnumerable<string> windowsServicesNames)
         {
-            ServiceInfoDictionary returnValue = SecureDelegator.WSCMStartServices(_credentials, windowsServicesNames);
-            return returnValue;
+            return SecureDelegator.WSCMStartServices(_credentials, windowsServicesNames);
         }
 
         public override ServiceInfoDictionary WSCMStartServices(System.Collections.Generic.IEnumerable<string> windowsServicesNames, string hostName)
         {
-            ServiceInfoDictionary returnValue = SecureDelegator.WSCMStartServices(_credentials, windowsServicesNames, hostName);
-            return returnValue;
+            return SecureDelegator.WSCMStartServices(_credentials, windowsServicesNames, hostName);
         }
 
         public override ServiceInfoDictionary WSCMStartServices(ServiceInfoDictionary serviceInfoDictionary)
         {
-            ServiceInfoDictionary returnValue = SecureDelegator.WSCMStartServices(_credentials, serviceInfoDictionary);
-            return returnValue;
+            return SecureDelegator.WSCMStartServices(_credentials, serviceInfoDictionary);
         }
 
         public override ServiceStatus WSCMStartService(string windowsServiceName, string hostName)
         {
-            ServiceStatus returnValue = SecureDelegator.WSCMStartService(_credentials, windowsServiceName, hostName);
-            return returnValue;
+            return SecureDelegator.WSCMStartService(_credentials, windowsServiceName, hostName);
         }
 
         public override ServiceStatus WSCMStopService(string windowsServiceName)
         {
-            ServiceStatus returnValue = SecureDelegator.WSCMStopService(_credentials, windowsServiceName);
-            return returnValue;
+            return SecureDelegator.WSCMStopService(_credentials, windowsServiceName);
         }
 
         public override ServiceInfoDictionary WSCMStopServices(System.Collections.Generic.IEnumerable<string> windowsServicesNames)
         {
-            ServiceInfoDictionary returnValue = SecureDelegator.WSCMStopServices(_credentials, windowsServicesNames);
-            return returnValue;
+            return SecureDelegator.WSCMStopServices(_credentials, windowsServicesNames);
         }
 
         public override ServiceInfoDictionary WSCMStopServices(System.Collections.Generic.IEnumerable<string> windowsServicesNames, string hostName)
         {
-            ServiceInfoDictionary returnValue = SecureDelegator.WSCMStopServices(_credentials, windowsServicesNames, hostName);
-            return returnValue;
+            return SecureDelegator.WSCMStopServices(_credentials, windowsServicesNames, hostName);
         }
 
         public override ServiceInfoDictionary WSCMStopServices(ServiceInfoDictionary serviceInfoDictionary)
         {
-            ServiceInfoDictionary returnValue = SecureDelegator.WSCMStopServices(_credentials, serviceInfoDictionary);
-            return returnValue;
+            return SecureDelegator.WSCMStopServices(_credentials, serviceInfoDictionary);
         }
 
         public override ServiceStatus WSCMStopService(string windowsServiceName, string hostName)
         {
-            ServiceStatus returnValue = SecureDelegator.WSCMStopService(_credentials, windowsServiceName, hostName);
-            return returnValue;
+            return SecureDelegator.WSCMStopService(_credentials, windowsServiceName, hostName);
         }
 
         public override ServiceStatus WSCMGetServiceStatus(string windowsServiceName)
         {
-            ServiceStatus returnValue = SecureDelegator.WSCMGetServiceStatus(_credentials, windowsServiceName);
-            return returnValue;
+            return SecureDelegator.WSCMGetServiceStatus(_credentials, windowsServiceName);
         }
 
         public override ServiceStatus WSCMGetServiceStatus(string windowsServiceName, string hostName)
         {
-            ServiceStatus returnValue = SecureDelegator.WSCMGetServiceStatus(_credentials, windowsServiceName, hostName);
-            return returnValue;
+            return SecureDelegator.WSCMGetServiceStatus(_credentials, windowsServiceName, hostName);
         }
 
         public override ServiceInfoDictionary WSCMGetServicesInfo(System.Collections.Generic.IEnumerable<string> windowsServicesNames)
         {
-            ServiceInfoDictionary returnValue = SecureDelegator.WSCMGetServicesInfo(_credentials, windowsServicesNames);
-            return returnValue;
+            return SecureDelegator.WSCMGetServicesInfo(_credentials, windowsServicesNames);
         }
 
         public override ServiceInfoDictionary WSCMGetServicesInfo(System.Collections.Generic.IEnumerable<string> windowsServicesNames, string hostName)
         {
-            ServiceInfoDictionary returnValue = SecureDelegator.WSCMGetServicesInfo(_credentials, windowsServicesNames, hostName);
-            return returnValue;
+            return SecureDelegator.WSCMGetServicesInfo(_credentials, windowsServicesNames, hostName);
         }
 
         public override ServiceInfoDictionary WSCMGetServicesInfo(string windowsServicesName)
         {
-            ServiceInfoDictionary returnValue = SecureDelegator.WSCMGetServicesInfo(_credentials, windowsServicesName);
-            return returnValue;
+            return SecureDelegator.WSCMGetServicesInfo(_credentials, windowsServicesName);
         }
 
         public override ServiceInfoDictionary WSCMGetServicesInfo(string windowsServiceName, string hostName)
         {
-            ServiceInfoDictionary returnValue = SecureDelegator.WSCMGetServicesInfo(_credentials, windowsServiceName, hostName);
-            return returnValue;
+            return SecureDelegator.WSCMGetServicesInfo(_credentials, windowsServiceName, hostName);
         }
 
         public override bool IsFilteredLoggingEnabled()
         {
-            bool returnValue = SecureDelegator.IsFilteredLoggingEnabled(_credentials);
-            return returnValue;
+            return SecureDelegator.IsFilteredLoggingEnabled(_credentials);
         }
 
         public override void EnableFilteredLogging(bool enable)
@@ -449,8 +400,7 @@ namespace BrariVan.Core.ServiceManagement
 
         public override ServiceLog GetServiceLog(string serviceName)
         {
-            ServiceLog returnValue = SecureDelegator.GetServiceLog(_credentials, serviceName);
-            return returnValue;
+            return SecureDelegator.GetServiceLog(_credentials, serviceName);
         }
 
         public override void ResetServiceLog(string serviceName)
@@ -475,8 +425,7 @@ namespace BrariVan.Core.ServiceManagement
 
         public override bool IsRemotePublishingEnabled()
         {
-            bool returnValue = SecureDelegator.IsRemotePublishingEnabled(_credentials);
-            return returnValue;
+            return SecureDelegator.IsRemotePublishingEnabled(_credentials);
         }
 
         /// <summary>
