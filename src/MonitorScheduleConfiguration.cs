@@ -180,7 +180,7 @@ namespace BrariVan.Core.ServiceManagement
 			ValueUtility.AssertNotEmptyOrNullString("monitorName", monitorName);
 			this._monitorName = monitorName;
 
-			ConfigurationSection monitorsSection = ComponentRootSection.GetSubsection("services");
+			ConfigurationSection monitorsSection = ComponentRootSection.GetSubsection(ServiceManagementConstants.ServicesInstancesSectionName);
 			_monitorConfiguration = monitorsSection.GetParameter(monitorName);
 		}
 
@@ -196,7 +196,7 @@ namespace BrariVan.Core.ServiceManagement
 		/// </summary>
 		protected override void SaveChangesCore(ConfigurationSection latestComponentRootSection)
 		{
-			ConfigurationSection monitorsSection = latestComponentRootSection.GetSubsection("services");
+			ConfigurationSection monitorsSection = latestComponentRootSection.GetSubsection(ServiceManagementConstants.ServicesInstancesSectionName);
 			ConfigurationParameter monitorConfiguration = monitorsSection.GetParameter(this._monitorName);
 
 			// "enable" and the verbose flag are lowercased to match what the getters accept, for

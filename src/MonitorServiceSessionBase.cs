@@ -339,10 +339,10 @@ namespace BrariVan.Core.ServiceManagement
         {
             StatusValueCollection ret = new StatusValueCollection();
 
-            ret.Add(new StatusValue("Assembly", ImplementationAssemblyName));
-            ret.Add(new StatusValue("Assembly version", ImplementationAssemblyVersion));
+            ret.Add(new StatusValue(ServiceManagementConstants.AssemblyNameStatusVariableName, ImplementationAssemblyName));
+            ret.Add(new StatusValue(ServiceManagementConstants.AssemblyVersionStatusVariableName, ImplementationAssemblyVersion));
             // Before the first completed cycle the value is a sentence rather than a date.
-            ret.Add(new StatusValue("Last monitor cycle time (UTC)", Scheduler.LastMonitorCycleCompleteDate.HasValue ? Scheduler.LastMonitorCycleCompleteDate.Value.ToUniversalTime().ToDefaultString() : "Monitor cycle has not been performed during the current session."));
+            ret.Add(new StatusValue(ServiceManagementConstants.LastMonitorCycleTimeStatusVariableName, Scheduler.LastMonitorCycleCompleteDate.HasValue ? Scheduler.LastMonitorCycleCompleteDate.Value.ToUniversalTime().ToDefaultString() : "Monitor cycle has not been performed during the current session."));
 
             return ret;
         }
@@ -560,15 +560,15 @@ namespace BrariVan.Core.ServiceManagement
             if (_instanceInformation == null)
             {
                 _instanceInformation = new InstanceInformation(
-                    "N/A",
+                    ServiceManagementConstants.InformationNotAvailable,
                     ServiceName,
-                    "Monitor",
-                    "N/A",
+                    ServiceManagementConstants.MonitorTypeImplementation,
+                    ServiceManagementConstants.InformationNotAvailable,
                     SystemUtility.GetHostName(),
-                    "N/A",
-                    "N/A",
+                    ServiceManagementConstants.InformationNotAvailable,
+                    ServiceManagementConstants.InformationNotAvailable,
                     GetType().Namespace,
-                    "N/A",
+                    ServiceManagementConstants.InformationNotAvailable,
                     ImplementationAssemblyVersion);
             }
 

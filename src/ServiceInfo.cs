@@ -99,7 +99,7 @@ namespace BrariVan.Core.ServiceManagement
                 // "N/A" is also the value that CompareTo, Equals and GetHashCode use. All
                 // ServiceInfo instances without InstanceInformation therefore compare equal and
                 // share one hash.
-                return "N/A";
+                return ServiceManagementConstants.InformationNotAvailable;
             }
         }
 
@@ -118,7 +118,7 @@ namespace BrariVan.Core.ServiceManagement
                     // InstanceInformation.Name does not change it. For example, Name "Monitor"
                     // gives "TIMonitor". With no InstanceInformation and no assigned value, the
                     // getter keeps returning the empty field.
-                    _windowsServiceName = "TI" + ServiceName;
+                    _windowsServiceName = ServiceManagementConstants.WindowsServicesNamePrefix + ServiceName;
                 }
 
                 return _windowsServiceName;
@@ -140,7 +140,7 @@ namespace BrariVan.Core.ServiceManagement
                     return InstanceInformation.Host;
                 }
                 // Same "N/A" fallback as ServiceName when no InstanceInformation is attached.
-                return "N/A";
+                return ServiceManagementConstants.InformationNotAvailable;
             }
         }
 
@@ -389,7 +389,7 @@ namespace BrariVan.Core.ServiceManagement
         }
 
         public ServiceInfo(string serviceName, string hostName)
-            : this(serviceName, hostName, "N/A")
+            : this(serviceName, hostName, ServiceManagementConstants.InformationNotAvailable)
         {
             
         }
@@ -399,7 +399,7 @@ namespace BrariVan.Core.ServiceManagement
         /// afterwards.
         /// </summary>
         public ServiceInfo(string serviceName, string hostName, ServiceStatus serviceStatus)
-            : this(serviceName, hostName, "N/A")
+            : this(serviceName, hostName, ServiceManagementConstants.InformationNotAvailable)
         {
             this.Status = serviceStatus;
         }
@@ -411,15 +411,15 @@ namespace BrariVan.Core.ServiceManagement
         public ServiceInfo(string serviceName, string hostName, string serviceClass)
         {
             this.InstanceInformation = new InstanceInformation(
-                                                    "N/A",
+                                                    ServiceManagementConstants.InformationNotAvailable,
                                                     serviceName,
-                                                    "Service",
-                                                    "N/A",
+                                                    ServiceManagementConstants.ServiceTypeImplementation,
+                                                    ServiceManagementConstants.InformationNotAvailable,
                                                     hostName,
-                                                    "N/A",
-                                                    "N/A",
+                                                    ServiceManagementConstants.InformationNotAvailable,
+                                                    ServiceManagementConstants.InformationNotAvailable,
                                                     serviceClass,
-                                                    "N/A",
+                                                    ServiceManagementConstants.InformationNotAvailable,
                                                     SystemUtility.GetAssemblyVersionAsString(this));
         }
 

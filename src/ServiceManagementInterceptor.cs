@@ -60,7 +60,7 @@ namespace BrariVan.Core.ServiceManagement
         {
             get
             {
-                return "N/A";
+                return ServiceManagementConstants.InformationNotAvailable;
             }
 
             set
