@@ -22,37 +22,37 @@ namespace BrariVan.Core.ServiceManagement
 		#region Logging-related
 
 		/// <summary>
-		/// (As observer) Called before the requestAuditMergeAssets() posts a request.
+		/// (As observer) Called before the RequestAuditMergeAssets() posts a request.
 		/// </summary>
 		public abstract void PreRequestAuditMergeAssets(IList<int> assetIds, bool trackProgress);
 
 		/// <summary>
-		/// (As observer) Called after the requestAuditMergeAssets() returns its result.
+		/// (As observer) Called after the RequestAuditMergeAssets() returns its result.
 		/// </summary>
 		public abstract void PostRequestAuditMergeAssets(IList<int> assetIds, bool trackProgress);
 
 		/// <summary>
-		/// (As observer) Called before the requestDeleteAuditBaseLines() posts a request.
+		/// (As observer) Called before the RequestDeleteAuditBaseLines() posts a request.
 		/// </summary>
 		public abstract void PreRequestDeleteAuditBaseLines(IList<string> baseLineFilesToDelete);
 
 		/// <summary>
-		/// (As observer) Called after the requestDeleteAuditBaseLines() returns its result.
+		/// (As observer) Called after the RequestDeleteAuditBaseLines() returns its result.
 		/// </summary>
 		public abstract void PostRequestDeleteAuditBaseLines(IList<string> baseLineFilesToDelete);
 
 		/// <summary>
-		/// (As observer) Called before the requestDiscoverAssets() posts a request.
+		/// (As observer) Called before the RequestDiscoverAssets() posts a request.
 		/// </summary>
 		public abstract void PreRequestDiscoverAssets(bool trackProgress);
 
 		/// <summary>
-		/// (As observer) Called after the requestDiscoverAssets() returns its result.
+		/// (As observer) Called after the RequestDiscoverAssets() returns its result.
 		/// </summary>
 		public abstract void PostRequestDiscoverAssets(bool trackProgress);
 
 		/// <summary>
-		/// (As observer) Called before the requestMerge() posts a request.
+		/// (As observer) Called before the RequestMerge() posts a request.
 		/// </summary>
 		/// 
 		/// <param name="trackProgress">
@@ -63,7 +63,7 @@ namespace BrariVan.Core.ServiceManagement
 		public abstract void PreRequestMerge(bool trackProgress);
 
 		/// <summary>
-		/// (As observer) Called after the requestMerge() returns its result.
+		/// (As observer) Called after the RequestMerge() returns its result.
 		/// </summary>
 		/// 
 		/// <param name="trackProgress">
@@ -74,92 +74,92 @@ namespace BrariVan.Core.ServiceManagement
 		public abstract void PostRequestMerge(bool trackProgress);
 
 		/// <summary>
-		/// (As observer) Called before the cancelMergeRequest() returns its result.
+		/// (As observer) Called before the CancelMergeRequest() returns its result.
 		/// </summary>
 		public abstract void PreCancelMergeRequest();
 
 		/// <summary>
-		/// (As observer) Called after the cancelMergeRequest() returns its result.
+		/// (As observer) Called after the CancelMergeRequest() returns its result.
 		/// </summary>
 		public abstract void PostCancelMergeRequest();
 
 		/// <summary>
-		/// (As observer) Called before the cancelEmailReceive() returns its result.
+		/// (As observer) Called before the CancelReceiveRequest() returns its result.
 		/// </summary>
 		public abstract void PreCancelReceiveRequest();
 
 		/// <summary>
-		/// (As observer) Called after the cancelEmailReceive() returns its result.
+		/// (As observer) Called after the CancelReceiveRequest() returns its result.
 		/// </summary>
 		public abstract void PostCancelReceiveRequest();
 
 		/// <summary>
-		/// (As observer) Called before the isMAPIStayConnectedEnabled() returns its result.
+		/// (As observer) Called before the IsMAPIStayConnectedEnabled() returns its result.
 		/// </summary>
 		public abstract void PreIsMAPIStayConnectedEnabled();
 
 		/// <summary>
-		/// (As observer) Called after the isMAPIStayConnectedEnabled() returns its result.
+		/// (As observer) Called after the IsMAPIStayConnectedEnabled() returns its result.
 		/// </summary>
 		public abstract void PostIsMAPIStayConnectedEnabled();
 
 		/// <summary>
-		/// (As observer) Called before the isReceiveRunning() returns its result.
+		/// (As observer) Called before the IsReceiveRunning() returns its result.
 		/// </summary>
 		public abstract void PreIsReceiveRunning();
 
 		/// <summary>
-		/// (As observer) Called after the isReceiveRunning() returns its result.
+		/// (As observer) Called after the IsReceiveRunning() returns its result.
 		/// </summary>
 		public abstract void PostIsReceiveRunning();
 		
 		/// <summary>
-		/// (As observer) Called before the requestStopProgessTracking() function begins.
+		/// (As observer) Called before the RequestStopProgressTracking() function begins.
 		/// </summary>
 		public abstract void PreRequestStopProgressTracking(int requestId);
 
 		/// <summary>
-		/// (As observer) Called after the requestStopProgessTracking() function returns.
+		/// (As observer) Called after the RequestStopProgressTracking() function returns.
 		/// </summary>
 		public abstract void PostRequestStopProgressTracking(int requestId);
 
 		/// <summary>
-		/// (As observer) Called before the requestStopRequest() function begins.
+		/// (As observer) Called before the RequestStopRequest() function begins.
 		/// </summary>
 		public abstract void PreRequestStopRequest(int requestId);
 
 		/// <summary>
-		/// (As observer) Called after the requestStopRequest() function returns.
+		/// (As observer) Called after the RequestStopRequest() function returns.
 		/// </summary>
 		public abstract void PostRequestStopRequest(int requestId);
 
 		/// <summary>
-		/// (As observer) Called before the requestAuditProgress() function begins.
+		/// (As observer) Called before the RequestAuditProgress() function begins.
 		/// </summary>
 		public abstract void PreRequestAuditProgress(int auditRequestId);
 
 		/// <summary>
-		/// (As observer) Called after the requestAuditProgress() function returns.
+		/// (As observer) Called after the RequestAuditProgress() function returns.
 		/// </summary>
 		public abstract void PostRequestAuditProgress(int auditRequestId);
 
 		/// <summary>
-		/// (As observer) Called before the requestAssetDiscoveryProgress() function begins.
+		/// (As observer) Called before the RequestAssetDiscoveryProgress() function begins.
 		/// </summary>
 		public abstract void PreRequestAssetDiscoveryProgress(int assetDiscoveryRequestId);
 
 		/// <summary>
-		/// (As observer) Called after the requestAssetDiscoveryProgress() function returns.
+		/// (As observer) Called after the RequestAssetDiscoveryProgress() function returns.
 		/// </summary>
 		public abstract void PostRequestAssetDiscoveryProgress(int assetDiscoveryRequestId);
 
 		/// <summary>
-		/// (As observer) Called before the requestMergeProgress() function begins.
+		/// (As observer) Called before the RequestMergeProgress() function begins.
 		/// </summary>
 		public abstract void PreRequestMergeProgress(int mergeRequestId);
 
 		/// <summary>
-		/// (As observer) Called after the requestMergeProgress() function returns.
+		/// (As observer) Called after the RequestMergeProgress() function returns.
 		/// </summary>
 		public abstract void PostRequestMergeProgress(int mergeRequestId);
 

@@ -3,7 +3,7 @@ using System;
 namespace BrariVan.Core.ServiceManagement
 {
     /// <summary>
-    /// Provides a mechanism independent scheduling option for the monitor objects used in <see cref="BrariVan.Core.ServiceManagement.IMonitorService"/> threads.  Schedule options are encapsulated by this object to allow for flexibility, including scheduling options without making engine changes to run a different schedule.
+    /// Provides a mechanism independent scheduling option for the monitor objects used in <see cref="BrariVan.Core.ServiceManagement.IMonitorServer"/> threads.  Schedule options are encapsulated by this object to allow for flexibility, including scheduling options without making engine changes to run a different schedule.
     /// </summary>
     public abstract class MonitorScheduler
     {

@@ -133,7 +133,7 @@ namespace BrariVan.Core.ServiceManagement
 
     /// <summary>
     /// This is the base class for remotable Service Management components.
-    /// Is is not Serializable, nor MarshalByRefObjet.  The derived components need
+    /// Is is not Serializable, nor MarshalByRefObject.  The derived components need
     /// to wrap their implementations in concrete remotable classes or make the 
     /// derived components remotable
     /// </summary>
