@@ -31,7 +31,7 @@ namespace BrariVan.Core.ServiceManagement
                 if (LastMonitorCycleStartDate != null && LastMonitorCycleCompleteDate != null && LastMonitorCycleCompleteDate.Value > LastMonitorCycleStartDate.Value)
                     return LastMonitorCycleCompleteDate.Value - LastMonitorCycleStartDate.Value;
 
-                return new TimeSpan(0);
+                return TimeSpan.Zero;
             }
         }
         

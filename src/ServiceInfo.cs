@@ -349,7 +349,7 @@ namespace BrariVan.Core.ServiceManagement
                 }
                 // Zero whenever either time is missing, including during a cycle that has started
                 // but not finished.
-                return new TimeSpan(0);
+                return TimeSpan.Zero;
             }
         }
         public string LastMonitorCycleDurationDisplay
